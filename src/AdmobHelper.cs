@@ -130,6 +130,16 @@ public class AdmobHelper: MonoBehaviour
         Hide();
 
     }
+    // The ad is one for the app: the handlers come off with this helper, or a reloaded "Main" grants twice.
+    void OnDestroy()
+    {
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+    }
+
     //**************Reward Video methods*******************
 
     public void Hide()

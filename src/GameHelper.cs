@@ -66,6 +66,7 @@ public class GameHelper : MonoBehaviour
         ScorePlayer = 0;
         if (!PhotonNetwork.connected)
             UpdateScore();
+        StartCoroutine(Timer());
     }
 
     public void Win()
