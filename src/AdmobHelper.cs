@@ -27,8 +27,7 @@ public class AdmobHelper: MonoBehaviour
     public void LoginGoogle()
     {
        LoadingMain.SetActive(true);
-        // On failure nothing is reset, so LoadingMain stays visible and the buttons stay locked
-        // until a later attempt succeeds.
+        // On failure LoadingMain is hidden again and the buttons stay locked, so the player can try again.
         Social.localUser.Authenticate((bool success) => {
           
 
@@ -50,7 +49,7 @@ public class AdmobHelper: MonoBehaviour
                 LoadingMain.SetActive(false);
                 return;
             }
-            
+            LoadingMain.SetActive(false);
 
         
 

@@ -30,9 +30,8 @@ public class ChatHelper : MonoBehaviour
         string mail = "report@support.example";
         string subject = "Objectionable Content";
         string bodyMessage = "Hi,\r\nPlease noted that there is Objectionable Content from user :" ;
-        // The subject and body are not URL-encoded, so their spaces and line break go into the
-        // mailto link as written.
-        Application.OpenURL("mailto:" + mail + "?subject=" + subject + "&body=" + bodyMessage);
+        // The subject and body are URL-encoded, so their spaces and line break make a valid mailto link.
+        Application.OpenURL("mailto:" + mail + "?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(bodyMessage));
     }
 
 

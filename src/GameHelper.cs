@@ -26,7 +26,7 @@ public class GameHelper : MonoBehaviour
     public GameObject Camera2D;
     public GameObject Camera3D;
     public GameObject Camera3DPlayer2;
-    string Previos = string.Empty;
+    string Previos = "Main";
     public Toggle _Toggle;
     public static bool Mode3d = true;
 

@@ -25,7 +25,7 @@ public class MenuTests : SceneTest
     {
         Admob.LoginGoogle();
         Assert.False(PlayerPrefs.HasKey("FBName") || Find<Button>("_obj1").interactable);
-        Assert.True(Admob.LoadingMain.activeInHierarchy);
+        Assert.False(Admob.LoadingMain.activeInHierarchy);
 
         Environment.SetEnvironmentVariable("PLAY_GAMES_USER", "Ann");
         Admob.LoginGoogle();
@@ -90,7 +90,7 @@ public class MenuTests : SceneTest
     public void ReportEmailOpensTheMailtoLink()
     {
         Script<ChatHelper>().ReportEmail();
-        Assert.Equal("mailto:report@support.example?subject=Objectionable Content&body=Hi,\r\nPlease noted that there is Objectionable Content from user :", Application.openedURLs[^1]);
+        Assert.Equal("mailto:report@support.example?subject=Objectionable%20Content&body=Hi%2C%0D%0APlease%20noted%20that%20there%20is%20Objectionable%20Content%20from%20user%20%3A", Application.openedURLs[^1]);
     }
 
     [Fact]
