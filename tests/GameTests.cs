@@ -29,7 +29,7 @@ public class GameTests : SceneTest
 
         GameHelper.ScorePlayer = 7;
         Game.CheckWinOrLose();
-        Assert.Equal(300, PlayerPrefs.GetInt("Icons"));
+        Assert.Equal(300, Coins);
         Assert.Equal("Done", PlayerPrefs.GetString(Menue.level_name));
         Assert.Equal(7, PlayGamesPlatform.Instance.leaderboards["LEADERBOARD_ID"]);
         Assert.True(Game.WinObj.activeInHierarchy && Game.Pause.activeInHierarchy);
@@ -39,7 +39,7 @@ public class GameTests : SceneTest
         GameHelper.ScorePlayer = 0;
         GameHelper.ScoreComputer = 7;
         Game.CheckWinOrLose();
-        Assert.Equal(-200, PlayerPrefs.GetInt("Icons"));
+        Assert.Equal(-200, Coins);
         Assert.True(Game.LoseObj.activeInHierarchy && !Game.WinObj.activeInHierarchy);
         Assert.Same(Game.lose_clip, Find<AudioSource>("Sound Effects").played[^1]);
     }
